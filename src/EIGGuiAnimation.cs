@@ -47,6 +47,7 @@ public class EIGGuiAnimation : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		this.checkBack ();
 
 		if (this.isAnimationEnabled) {
 			// The frame comes from absolute time: at 0.5 frames per second each image shows for 2
