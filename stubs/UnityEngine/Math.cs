@@ -18,7 +18,7 @@ public struct Vector2 {
 	public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-	public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
+	public override string ToString() { return "(" + Vector3.Text(x) + ", " + Vector3.Text(y) + ")"; }
 }
 
 public struct Vector3 {
@@ -61,7 +61,8 @@ public struct Vector3 {
 	public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 	public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 	public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-	public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
+	public override string ToString() { return "(" + Text(x) + ", " + Text(y) + ", " + Text(z) + ")"; }
+	internal static string Text(float f) { return (Math.Round(f, 2) + 0.0).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); }
 }
 
 public struct Quaternion {
@@ -167,7 +168,8 @@ public struct Rect {
 		float y0 = Math.Min(y, y + height), y1 = Math.Max(y, y + height);
 		return p.x >= x0 && p.x < x1 && p.y >= y0 && p.y < y1;
 	}
-	public override string ToString() { return "(" + x.ToString("0") + ", " + y.ToString("0") + ", " + width.ToString("0") + ", " + height.ToString("0") + ")"; }
+	public override string ToString() { return "(" + Whole(x) + ", " + Whole(y) + ", " + Whole(width) + ", " + Whole(height) + ")"; }
+	static string Whole(float f) { return (Math.Round(f) + 0.0).ToString("0", System.Globalization.CultureInfo.InvariantCulture); }
 }
 
 public struct Color {
