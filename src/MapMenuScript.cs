@@ -345,6 +345,8 @@ public class MapMenuScript : MonoBehaviour {
 			
 			if(state == MenuShower.STATE_INVISIBLE)
 			{
+				// OnGUI draws the menu only in the description state, also when the Menu key opens it.
+				renderState = RENDER_STATE_DESCRIPTION;
 				menuShower.showMenu();
 			}
 			if(state == MenuShower.STATE_VISIBLE)
