@@ -1,0 +1,177 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class LevelTests : GameTest {
+
+	Transform player { get { return find("First Person Controller").transform; } }
+
+	void startLevel(int rescue) {
+		Engine.LoadLevel(2);
+		manager.setRescue(rescue);
+		Engine.Frame();
+	}
+
+	/// <summary>Where the level camera shows a world point, in screen pixels (origin bottom left).</summary>
+	static Vector2 screenPoint(Vector3 world) {
+		Transform cam = Camera.main.transform;
+		Vector3 d = Quaternion.Inverse(cam.rotation) * (world - cam.position);
+		float tan = (float)Math.Tan(Math.PI / 6);
+		return new Vector2(400 + 400 * d.x / d.z / (tan * 800 / 480f), 240 + 240 * d.y / d.z / tan);
+	}
+
+	static string pixels(float x, float y) { return x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + y.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+
+	/// <summary>Control mode 1: a click in the aim pad moves the crosshair onto the point; Space shoots.</summary>
+	void shootAt(Vector3 world) {
+		Vector2 p = screenPoint(world);
+		run("click " + pixels(5 + p.x / 800 * 192, 5 + p.y / 480 * 192), "wait 1", "key Space");
+	}
+
+	static Vector3 part(string zombie, string name) { return find("Enemies/" + zombie + "/FirstZombie/" + name).transform.position; }
+
+	[Fact]
+	public void theLevelCountsDownThenRidesThePathAndStartsItOver() {
+		startLevel(0);
+		Assert.Contains("\"3\"", screen);
+		Assert.Equal("LevelMusic", manager.audio.clip.name);
+		Assert.True(manager.audio.isPlaying);
+		run("wait 1.5");
+		Assert.Contains("\"2\"", screen);
+		run("wait 1");
+		Assert.Contains("\"1\"", screen);
+		run("wait 1");
+		Assert.Contains("\"GO!\"", screen);
+		near(Vector3.zero, player.position);
+		run("wait 1");
+		Assert.DoesNotContain("GO!", screen);
+
+		UnityEngine.Object.Destroy(find("Enemies"));
+		find("Trophy/TrophyTrigger").collider.enabled = false;
+		takeLog();
+		float last = player.position.z;
+		for (int i = 0; i < 600 && player.position.z >= last; i++) {
+			last = player.position.z;
+			Engine.Frame();
+		}
+		Assert.True(last > 29.9f && player.position.z < 0.1f);
+		Assert.Equal(3, takeLog().Split("Setting next point").Length - 1);
+	}
+
+	void holdStill() { player.GetComponent<MainPlayerScript>().moveForwardSpeed = 0; }
+
+	string crosshair { get { foreach (string line in Engine.drawn) if (line.Contains("Crosshair")) return line; return null; } }
+
+	[Fact]
+	public void eachControlModeAimsAndShootsAndTheHudShowsThePlayer() {
+		startLevel(0);
+		holdStill();
+		foreach (string label in new[] { "\" LEVEL 1 10/700\"", "\"100\"", "PistolIcon", "\"500\"", "\"[ MENU ]\"", "\"50\" Dollar", "AimPad", "FirePad" }) {
+			Assert.Contains(label, screen);
+		}
+		manager.changeUseCrosshair(3);
+		run("hold 400 240", "move 420 240", "move 440 230", "release");
+		Assert.Equal("DrawTexture (416, 226, 48, 48) Crosshair a=1.00", crosshair);
+		Assert.DoesNotContain("AimPad", screen);
+		run("wait 0.3", "click 700 100");
+		Assert.Equal(499, manager.getCurrentWeapon().getRemainingBullets());
+
+		manager.changeUseCrosshair(1);
+		run("click 197 197", "wait 1");
+		Assert.Equal("DrawTexture (776, -24, 48, 48) Crosshair a=1.00", crosshair);
+		run("key Space", "wait 0.5", "click 700 100");
+		Assert.Equal(497, manager.getCurrentWeapon().getRemainingBullets());
+
+		manager.changeUseCrosshair(2);
+		for (int i = 0; i < 50; i++) run("touch 100 100 Moved 300 300 Stationary");
+		Assert.Equal("DrawTexture (176, 256, 48, 48) Crosshair a=1.00", crosshair);
+		Assert.DoesNotContain("FirePad", screen);
+		run("touch 100 100 Ended 300 300 Stationary");
+		Assert.Equal(496, manager.getCurrentWeapon().getRemainingBullets());
+
+		manager.changeUseCrosshair(1);
+		run("touch 760 460 Began");
+		Assert.Equal("Bazooka", manager.getCurrentWeapon().weaponName);
+		Assert.Contains("BazookaIcon", screen);
+		Assert.Contains("\"3\"", screen);
+	}
+
+	[Fact]
+	public void handsComeOffAndTheBodyFallsOnlyWhenTheEnergyIsSpent() {
+		startLevel(0);
+		holdStill();
+		shootAt(part("Zombie", "Hand2"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Hand2"));
+		Rigidbody hand = find("Enemies/Hand2").rigidbody;
+		Assert.False(hand.isKinematic);
+		Assert.Equal(1, manager.statsCounter.handsCounter);
+		Assert.Equal(110, manager.getCurrentExperiencePoints());
+
+		shootAt(part("Zombie", "Body"));
+		shootAt(part("Zombie", "Body"));
+		Assert.NotNull(find("Enemies/Zombie/FirstZombie/Body"));
+		Assert.Equal(110, manager.getCurrentExperiencePoints());
+		shootAt(part("Zombie", "Body"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Body"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Head"));
+		Assert.False(find("Enemies/Leg1").rigidbody.isKinematic);
+		Assert.Equal(1, manager.statsCounter.killedZombies);
+		Assert.Equal(210, manager.getCurrentExperiencePoints());
+	}
+
+	[Fact]
+	public void aSpentHeadFallsAndTheBodyFollowsLater() {
+		startLevel(0);
+		holdStill();
+		MonsterAttributes zombie = find("Enemies/Zombie/FirstZombie").GetComponent<MonsterAttributes>();
+		shootAt(part("Zombie", "Head"));
+		Assert.NotNull(find("Enemies/Zombie/FirstZombie/Head"));
+		zombie.zombieEnergy = 1;
+		shootAt(part("Zombie", "Head"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Head"));
+		Assert.NotNull(find("Enemies/Zombie/FirstZombie/Body"));
+		Assert.Equal(1, manager.statsCounter.headCounter);
+		Assert.False(zombie.isAlive());
+		run("wait 1.4");
+		Assert.NotNull(find("Enemies/Zombie/FirstZombie/Body"));
+		run("wait 0.2");
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Body"));
+		Assert.Equal(1, manager.statsCounter.killedZombies);
+	}
+
+	[Fact]
+	public void withOneLegGoneAHitOnTheOtherFellsTheZombie() {
+		startLevel(0);
+		holdStill();
+		shootAt(part("Zombie", "Leg1"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Leg1"));
+		Assert.NotNull(find("Enemies/Zombie/FirstZombie/Hand1"));
+		shootAt(part("Zombie", "Leg2"));
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Hand1"));
+		Assert.Equal(2, manager.statsCounter.legsCounter);
+		Assert.Equal(1, manager.statsCounter.killedZombies);
+		Assert.Equal(210, manager.getCurrentExperiencePoints());
+	}
+
+	[Fact]
+	public void sceneryExplodesLooseObjectsArePushedAndWeaponsSpendAndWait() {
+		startLevel(0);
+		holdStill();
+		shootAt(new Vector3(0, 1.6f, 46.5f));
+		Assert.Contains("creating explosion", takeLog());
+		Assert.NotNull(find("Explosion(Clone)"));
+		run("wait 3.1");
+		Assert.Null(find("Explosion(Clone)"));
+
+		shootAt(find("Barrel").transform.position);
+		Assert.True(find("Barrel").rigidbody.velocity.z > 10f);
+		Assert.Equal(498, manager.getCurrentWeapon().getRemainingBullets());
+		run("wait 0.5", "key Space", "key Space");
+		Assert.Equal(497, manager.getCurrentWeapon().getRemainingBullets());
+
+		manager.getCurrentWeapon().setBullets(1);
+		run("wait 0.5", "key Space");
+		Assert.Equal(0, manager.getUserWeaponById(0).getRemainingBullets());
+		Assert.Equal("Bazooka", manager.getCurrentWeapon().weaponName);
+	}
+}
