@@ -174,4 +174,131 @@ public class LevelTests : GameTest {
 		Assert.Equal(0, manager.getUserWeaponById(0).getRemainingBullets());
 		Assert.Equal("Bazooka", manager.getCurrentWeapon().weaponName);
 	}
+
+	[Fact]
+	public void theBazookaMissileBlowsTheZombieApartAndCollectsPickupsInTheBlast() {
+		startLevel(0);
+		holdStill();
+		GameObject pickup = (GameObject)UnityEngine.Object.Instantiate(manager.znajdzkiArray[1], new Vector3(3, 0, 11), Quaternion.identity);
+		run("wait 2");
+		Assert.True(pickup.rigidbody.isKinematic);
+		manager.changeWeapon();
+		Assert.Equal("Bazooka", manager.getCurrentWeapon().weaponName);
+		shootAt(part("Zombie", "Body"));
+		Assert.Equal(2, manager.getCurrentWeapon().getRemainingBullets());
+		Assert.NotNull(find("Missile(Clone)"));
+		run("wait 1");
+		string log = takeLog();
+		Assert.Contains("Missle exploded", log);
+		Assert.Contains("HURTED SOMETHING!", log);
+		Assert.Null(find("Enemies/Zombie/FirstZombie/Body"));
+		Assert.Equal(1, manager.statsCounter.killedZombies);
+		Assert.Equal(110, manager.getCurrentExperiencePoints());
+		Assert.True(manager.getCurrentMoney() >= 100);
+		run("wait 2");
+		Assert.Null(find("Missile(Clone)"));
+	}
+
+	[Fact]
+	public void zombiesWakeTheVehicleDrivesAndDropsItsTeam() {
+		startLevel(0);
+		Animation staticPart = find("Enemies/StaticZombie/FirstZombie/Head").animation;
+		Transform vehicle = find("Enemies/Vehicle").transform;
+		Assert.False(staticPart.isPlaying);
+		run("wait 5.5");
+		Assert.False(staticPart.isPlaying);
+		run("wait 0.5");
+		Assert.True(staticPart.isPlaying);
+
+		run("wait 2.5");
+		near(new Vector3(14, 0, 20), vehicle.position);
+		Assert.DoesNotContain("Starting vehicle", takeLog());
+		run("wait 0.5");
+		Assert.Contains("Starting vehicle!!!", takeLog());
+		Assert.True(vehicle.audio.isPlaying);
+		run("wait 1");
+		Assert.True(vehicle.position.x < 13f && vehicle.position.x > 4f);
+		run("wait 1.5");
+		string log = takeLog();
+		Assert.Contains("Unpacking!!!", log);
+		Assert.Contains("Starting child...", log);
+		near(new Vector3(4, 0, 20), find("Enemies/Vehicle/Seeker").transform.position, 0.2f);
+		run("wait 1");
+		Assert.True(find("Enemies/Group/PathObjectMoving").transform.position.x < 19f);
+		Assert.Contains("Zombie searching", takeLog());
+		Assert.True(find("Enemies/Vehicle/Seeker/FirstZombie/Head").animation.isPlaying);
+		float before = Vector3.Distance(find("Enemies/Vehicle/Seeker").transform.position, player.position);
+		run("wait 0.3");
+		Assert.True(Vector3.Distance(find("Enemies/Vehicle/Seeker").transform.position, player.position) < before);
+	}
+
+	[Fact]
+	public void aVehicleThatHitsThePlayerStopsAndPinsHim() {
+		Engine.LoadLevel(2);
+		Engine.Frame();
+		holdStill();
+		find("Enemies/VehiclePath/VP0").transform.position = new Vector3(10, 0, 0);
+		find("Enemies/VehiclePath/VP1").transform.position = new Vector3(0, 0, 0);
+		find("Enemies/Vehicle").GetComponent<VehicleMoveScript>().startingDistance = 50;
+		run("wait 2.5");
+		Assert.Contains("Locking move..", takeLog());
+		float x = find("Enemies/Vehicle").transform.position.x;
+		Assert.True(x > 2.5f && x < 2.8f);
+		player.GetComponent<MainPlayerScript>().moveForwardSpeed = 3;
+		run("wait 3");
+		Assert.Equal(x, find("Enemies/Vehicle").transform.position.x);
+		Assert.Equal(100, manager.getCurrentEnergy());
+		near(Vector3.zero, player.position);
+	}
+
+	[Fact]
+	public void aSeekerBitesAndPinsAndThePlayerDiesAndTheLevelRestarts() {
+		startLevel(0);
+		run("wait 14");
+		string log = takeLog();
+		Assert.Contains("Zombie bitting", log);
+		Assert.Contains("The device vibrates", log);
+		Assert.Contains("BloodSplatter(Clone)", string.Join(",", Array.ConvertAll(player.GetComponentsInChildren<Transform>(), t => t.name)));
+		float z = player.position.z;
+		int energy = manager.getCurrentEnergy();
+		Assert.True(energy < 100 && energy % 5 == 0);
+		run("wait 1");
+		Assert.Equal(z, player.position.z);
+		Assert.True(manager.getCurrentEnergy() < energy);
+
+		manager.setCurrentEnergy(2);
+		run("wait 1");
+		Assert.True(manager.isDead());
+		Assert.True(player.eulerAngles.x > 270f && player.position.y > 0.05f);
+		run("wait 3");
+		Assert.False(manager.isDead());
+		Assert.Equal(100, manager.getCurrentEnergy());
+		Assert.True(player.position.z < z - 10f);
+		Assert.Contains("Destroying enemiesssss....", takeLog());
+		near(new Vector3(14, 0, 20), find("Enemies/Vehicle").transform.position);
+	}
+
+	[Fact]
+	public void pickupsPopUpSettleFaceThePlayerAndAreCollected() {
+		startLevel(0);
+		holdStill();
+		GameObject money = (GameObject)UnityEngine.Object.Instantiate(manager.znajdzkiArray[1], new Vector3(1, 0, 6), Quaternion.identity);
+		run("wait 0.5");
+		Assert.True(money.transform.position.y > 2f);
+		run("wait 2");
+		Assert.True(money.rigidbody.isKinematic);
+		Assert.True(money.transform.eulerAngles.y > 180f);
+		shootAt(money.transform.position);
+		Assert.Equal(100, manager.getCurrentMoney());
+		Assert.Equal("Pickup", find("First Person Controller/ZombieTarget").audio.clip.name);
+		Assert.True(money.rigidbody.velocity.y > 10f);
+
+		manager.setCurrentEnergy(50);
+		UnityEngine.Object.Instantiate(manager.znajdzkiArray[0], new Vector3(0, 0, 1), Quaternion.identity);
+		UnityEngine.Object.Instantiate(manager.znajdzkiArray[2], new Vector3(0, 0, 1), Quaternion.identity);
+		run("wait 0.1");
+		Assert.Equal(70, manager.getCurrentEnergy());
+		Assert.Equal(5, manager.getUserWeaponById(2).getRemainingBullets());
+
+	}
 }
