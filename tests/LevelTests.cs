@@ -254,14 +254,15 @@ public class LevelTests : GameTest {
 	[Fact]
 	public void aSeekerBitesAndPinsAndThePlayerDiesAndTheLevelRestarts() {
 		startLevel(0);
-		run("wait 14");
+		for (int i = 0; i < 1000 && manager.getCurrentEnergy() == 100; i++) Engine.Frame();
+		Assert.Equal(0, (100 - manager.getCurrentEnergy()) % 5);
+		run("wait 0.5");
 		string log = takeLog();
 		Assert.Contains("Zombie bitting", log);
 		Assert.Contains("The device vibrates", log);
 		Assert.Contains("BloodSplatter(Clone)", string.Join(",", Array.ConvertAll(player.GetComponentsInChildren<Transform>(), t => t.name)));
 		float z = player.position.z;
 		int energy = manager.getCurrentEnergy();
-		Assert.True(energy < 100 && energy % 5 == 0);
 		run("wait 1");
 		Assert.Equal(z, player.position.z);
 		Assert.True(manager.getCurrentEnergy() < energy);

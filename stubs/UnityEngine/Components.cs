@@ -90,7 +90,10 @@ public static class Physics {
 
 	static Dictionary<long, SphereCollider[]> touching = new Dictionary<long, SphereCollider[]>();
 
-	/// <summary>Moves the bodies, then sends the trigger messages of pairs that overlap.</summary>
+	/// <summary>
+	/// Moves the bodies, then sends the trigger messages of pairs that overlap: Enter on the first
+	/// step, Stay on every step while they touch, Exit when they part.
+	/// </summary>
 	internal static void Step(float dt) {
 		if (dt <= 0) return;
 		foreach (GameObject go in Engine.LiveObjects()) {
@@ -114,7 +117,8 @@ public static class Physics {
 			}
 		}
 		foreach (KeyValuePair<long, SphereCollider[]> pair in now) {
-			Send(pair.Value, touching.ContainsKey(pair.Key) ? "OnTriggerStay" : "OnTriggerEnter");
+			if (!touching.ContainsKey(pair.Key)) Send(pair.Value, "OnTriggerEnter");
+			Send(pair.Value, "OnTriggerStay");
 		}
 		foreach (KeyValuePair<long, SphereCollider[]> pair in touching) {
 			if (!now.ContainsKey(pair.Key) && pair.Value[0] && pair.Value[1]) Send(pair.Value, "OnTriggerExit");
@@ -136,7 +140,7 @@ public static class Physics {
 			SphereCollider self = pair[k], other = pair[1 - k];
 			if (!self || !other) continue;
 			foreach (Component c in self.gameObject.components.ToArray()) {
-				if (c is MonoBehaviour && c && ((MonoBehaviour)c).enabled) Engine.Call(c, message, other);
+				if (c is MonoBehaviour && c) Engine.Call(c, message, other);
 			}
 		}
 	}
