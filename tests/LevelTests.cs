@@ -302,4 +302,106 @@ public class LevelTests : GameTest {
 		Assert.Equal(5, manager.getUserWeaponById(2).getRemainingBullets());
 
 	}
+
+	[Fact]
+	public void crossingAnExperienceThresholdShowsTheBannerForThreeSeconds() {
+		startLevel(0);
+		manager.increaseExperience(700);
+		Engine.Frame();
+		Assert.Contains("\" LEVEL 2 710/1500\"", screen);
+		Assert.Contains("\"Good job! Level 2 gained!\"", screen);
+		run("wait 2.9");
+		Assert.Contains("Good job!", screen);
+		run("wait 0.2");
+		Assert.DoesNotContain("Good job!", screen);
+	}
+
+	void rideToTheTrophy() {
+		UnityEngine.Object.Destroy(find("Enemies"));
+		for (int i = 0; i < 1000 && !takeLog().Contains("Finishing..."); i++) Engine.Frame();
+	}
+
+	[Fact]
+	public void theTrophyHoldsTheRescuedOneAndFinishesTheLevel() {
+		startLevel(1);
+		Engine.Frame();
+		Assert.Equal(1, find("Trophy/Character").GetComponent<TrofeumData>().id);
+		rideToTheTrophy();
+		float z = player.position.z;
+		Assert.True(z > 28f);
+		run("wait 1.5");
+		Assert.Equal(z, player.position.z);
+		Assert.Contains("MessageBackground", screen);
+		Assert.Contains("\"You rescued the boy of location 1.\\n+300 experience      +100dollars\"", screen);
+		Assert.Equal(310, manager.getCurrentExperiencePoints());
+		Assert.Equal(150, manager.getCurrentMoney());
+		Assert.Single(manager.getCurrentTrophies());
+
+		run("click 400 300");
+		Assert.Equal(1, Engine.loadedLevel);
+		Assert.Equal(1, manager.statsCounter.boysRescued);
+		Assert.Equal(5, PlayerPrefs.GetInt("SAVED"));
+		Assert.Equal("0;", PlayerPrefs.GetString("PASSEDLOCATIONS"));
+
+		startLevel(0);
+		rideToTheTrophy();
+		run("wait 1.5");
+		Assert.Contains("\"You rescued the girl of location 1.\\nYou should rescue people in other location to gain experience\"", screen);
+		Assert.Equal(310, manager.getCurrentExperiencePoints());
+		run("click 400 300");
+		Assert.Equal(1, Engine.loadedLevel);
+	}
+
+	[Fact]
+	public void finishingTheLastLocationLoadsTheOutro() {
+		Engine.LoadLevel(9);
+		Engine.Frame();
+		rideToTheTrophy();
+		run("wait 1", "click 400 300");
+		Assert.Equal(10, Engine.loadedLevel);
+	}
+
+	[Fact]
+	public void theLevelMenuPausesTogglesAndLeavesForTheMap() {
+		startLevel(0);
+		run("click 400 435", "wait 1.3");
+		Assert.Contains("\"BACK TO GAME\"", screen);
+		Assert.Equal(0f, Time.timeScale);
+		run("click 400 366");
+		Assert.Equal(1f, Time.timeScale);
+		run("wait 1.3");
+		Assert.DoesNotContain("BACK TO GAME", screen);
+
+		run("key Menu", "wait 1.3", "click 400 288", "click 400 209");
+		Assert.Contains("\"SOUND ON\"", screen);
+		Assert.Contains("\"MUSIC ON\"", screen);
+		Assert.False(manager.audio.isPlaying);
+		run("click 400 131");
+		Assert.Contains("\"NORMAL|TWO FINGERS|FINGER AIM\" selected=0", screen);
+		Assert.Contains("NORMAL CONTROL", screen);
+		run("click 400 52");
+		Assert.Contains("\"BACK TO MAP MENU\"", screen);
+		run("key Escape", "wait 1.3");
+		Assert.DoesNotContain("BACK TO GAME", screen);
+		Assert.Equal(2, Engine.loadedLevel);
+
+		run("key Escape");
+		Assert.Equal(1, Engine.loadedLevel);
+		Assert.Equal(5, PlayerPrefs.GetInt("SAVED"));
+
+		startLevel(0);
+		run("key Menu", "wait 1.3", "click 400 52");
+		Assert.Equal(1, Engine.loadedLevel);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void theGrenadeTumblesFromTheStart() {
+		startLevel(0);
+		Transform grenade = find("Grenade").transform;
+		Quaternion before = grenade.rotation;
+		run("wait 0.5");
+		Assert.True(grenade.rigidbody.angularVelocity.magnitude > 6.9f);
+		Assert.NotEqual(before.eulerAngles.z, grenade.eulerAngles.z);
+	}
 }
