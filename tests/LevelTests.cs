@@ -190,6 +190,7 @@ public class LevelTests : GameTest {
 		run("wait 1");
 		string log = takeLog();
 		Assert.Contains("Missle exploded", log);
+		Assert.NotNull(find("Explosion(Clone)"));
 		Assert.Contains("HURTED SOMETHING!", log);
 		Assert.Null(find("Enemies/Zombie/FirstZombie/Body"));
 		Assert.Equal(1, manager.statsCounter.killedZombies);
