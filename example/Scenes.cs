@@ -20,12 +20,8 @@ public static class Scenes {
 		if (parent != null) {
 			go.transform.parent = parent;
 		}
-		go.transform.localPosition(localPosition);
+		go.transform.position = parent == null ? localPosition : parent.position + localPosition;
 		return go;
-	}
-
-	static void localPosition(this Transform t, Vector3 p) {
-		t.position = t.parent == null ? p : t.parent.position + p;
 	}
 
 	static Texture2D texture(string name, int width, int height) {

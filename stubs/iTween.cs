@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 
-	static GameObject cameraFade;
+	static iTween cameraFade;
 	static Texture2D fadeTexture;
 
 	string kind;
@@ -25,13 +25,13 @@ public class iTween : MonoBehaviour {
 			fadeTexture = new Texture2D(1, 1);
 			fadeTexture.name = "CameraFade";
 		}
-		cameraFade = new GameObject("iTween Camera Fade");
-		cameraFade.AddComponent<iTween>().kind = "overlay";
+		cameraFade = new GameObject("iTween Camera Fade").AddComponent<iTween>();
+		cameraFade.kind = "overlay";
 	}
 
 	public static void CameraFadeDestroy() {
 		if (cameraFade != null) {
-			Destroy(cameraFade);
+			Destroy(cameraFade.gameObject);
 		}
 	}
 
@@ -46,7 +46,7 @@ public class iTween : MonoBehaviour {
 		if (cameraFade == null) {
 			return;
 		}
-		iTween tween = add(cameraFade, "fade", args);
+		iTween tween = add(cameraFade.gameObject, "fade", args);
 		// A fade of no time and no delay is set at once.
 		if (number(args, "time", 0) <= 0 && number(args, "delay", 0) <= 0) {
 			tween.Update();
@@ -68,13 +68,6 @@ public class iTween : MonoBehaviour {
 		return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : otherwise;
 	}
 
-	static iTween overlay() {
-		foreach (iTween t in cameraFade.GetComponentsInChildren<iTween>()) {
-			if (t.kind == "overlay") return t;
-		}
-		return null;
-	}
-
 	void Update() {
 		if (kind == "overlay") {
 			return;
@@ -87,7 +80,7 @@ public class iTween : MonoBehaviour {
 		if (!begun) {
 			begun = true;
 			send("onstart", "onstarttarget");
-			Vector3 current = kind == "move" ? transform.position : kind == "rotate" ? transform.eulerAngles : new Vector3(overlay().fadeAlpha, 0, 0);
+			Vector3 current = kind == "move" ? transform.position : kind == "rotate" ? transform.eulerAngles : new Vector3(cameraFade.fadeAlpha, 0, 0);
 			from = current;
 			to = kind == "fade" ? new Vector3(number(args, "amount", 0), 0, 0)
 				: new Vector3(number(args, "x", current.x), number(args, "y", current.y), number(args, "z", current.z));
@@ -98,7 +91,7 @@ public class iTween : MonoBehaviour {
 		} else if (kind == "rotate") {
 			transform.eulerAngles = new Vector3(angle(from.x, to.x, t), angle(from.y, to.y, t), angle(from.z, to.z, t));
 		} else {
-			overlay().fadeAlpha = from.x + (to.x - from.x) * t;
+			cameraFade.fadeAlpha = from.x + (to.x - from.x) * t;
 		}
 		if (t >= 1f) {
 			enabled = false;

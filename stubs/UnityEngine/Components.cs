@@ -138,10 +138,7 @@ public static class Physics {
 	static void Send(SphereCollider[] pair, string message) {
 		for (int k = 0; k < 2; k++) {
 			SphereCollider self = pair[k], other = pair[1 - k];
-			if (!self || !other) continue;
-			foreach (Component c in self.gameObject.components.ToArray()) {
-				if (c is MonoBehaviour && c) Engine.Call(c, message, other);
-			}
+			if (self && other) self.gameObject.Message(message, other);
 		}
 	}
 }
@@ -151,8 +148,8 @@ public class Camera : Behaviour {
 
 	public static Camera main {
 		get {
-			foreach (GameObject go in Engine.LiveObjects()) {
-				if (go.tag == "MainCamera" && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
+			foreach (Camera c in Engine.LiveComponents<Camera>()) {
+				if (c.tag == "MainCamera") return c;
 			}
 			return null;
 		}

@@ -47,8 +47,7 @@ public static class Engine {
 
 	/// <summary>Forgets every object, the time, the input and the loaded player prefs; scenes stay registered.</summary>
 	public static void Reset() {
-		foreach (GameObject go in objects) go.destroyed = true;
-		objects.Clear();
+		foreach (GameObject go in objects.ToArray()) MarkDestroyed(go.transform);
 		destroyQueue.Clear();
 		routines.Clear();
 		drawn.Clear();
@@ -78,7 +77,7 @@ public static class Engine {
 	public static void Frame() {
 		frameCount++;
 		Time.Advance();
-		List<MonoBehaviour> scripts = LiveScripts();
+		List<MonoBehaviour> scripts = LiveComponents<MonoBehaviour>();
 		foreach (MonoBehaviour mb in scripts) {
 			if (mb.awoken && !mb.started && mb.enabled && mb.owner.live) { mb.started = true; Call(mb, "Start"); }
 		}
@@ -86,7 +85,7 @@ public static class Engine {
 			if (mb.started && mb.enabled && mb.owner.live && !mb.destroyed) Call(mb, "Update");
 		}
 		drawing = new List<string>();
-		foreach (MonoBehaviour mb in LiveScripts()) {
+		foreach (MonoBehaviour mb in LiveComponents<MonoBehaviour>()) {
 			if (!mb.started || !mb.enabled || !mb.owner.live) continue;
 			GUI.skin = null;
 			GUI.color = Color.white;
@@ -117,26 +116,17 @@ public static class Engine {
 
 	internal static IEnumerable<GameObject> LiveObjects() { return objects.Where(go => go.live).ToList(); }
 
-	internal static List<SphereCollider> LiveColliders() {
-		List<SphereCollider> list = new List<SphereCollider>();
+	internal static List<T> LiveComponents<T>() where T : Component {
+		List<T> list = new List<T>();
 		foreach (GameObject go in LiveObjects()) {
 			foreach (Component c in go.components) {
-				SphereCollider s = c as SphereCollider;
-				if (s != null && s.enabled && !s.destroyed) list.Add(s);
+				if (c is T && !c.destroyed) list.Add((T)c);
 			}
 		}
 		return list;
 	}
 
-	static List<MonoBehaviour> LiveScripts() {
-		List<MonoBehaviour> list = new List<MonoBehaviour>();
-		foreach (GameObject go in LiveObjects()) {
-			foreach (Component c in go.components) {
-				if (c is MonoBehaviour && !c.destroyed) list.Add((MonoBehaviour)c);
-			}
-		}
-		return list;
-	}
+	internal static List<SphereCollider> LiveColliders() { return LiveComponents<SphereCollider>().Where(s => s.enabled).ToList(); }
 
 	/// <summary>Awake, once, for a script whose object is live, unless a scene is being built.</summary>
 	internal static void Awaken(Component c) {
@@ -229,9 +219,7 @@ public static class Engine {
 		copy.name = source.name + "(Clone)";
 		copy.transform.localPos = position ?? source.transform.position;
 		copy.transform.localRot = rotation ?? source.transform.rotation;
-		foreach (Transform t in copy.GetComponentsInChildren<Transform>()) {
-			foreach (Component c in t.gameObject.components.ToArray()) Awaken(c);
-		}
+		foreach (Component c in copy.GetComponentsInChildren<Component>()) Awaken(c);
 		return (Object)map[original];
 	}
 

@@ -49,7 +49,6 @@ public class GameObject : Object {
 		AddInternal(typeof(Transform));
 		Engine.Register(this);
 	}
-	public GameObject() : this("New Game Object") {}
 
 	public Transform transform { get { return (Transform)components[0]; } }
 	public GameObject gameObject { get { return this; } }
@@ -106,9 +105,11 @@ public class GameObject : Object {
 	}
 
 	/// <summary>Calls the named method, with no arguments, on every script of this object.</summary>
-	public void SendMessage(string methodName) {
+	public void SendMessage(string methodName) { Message(methodName); }
+
+	internal void Message(string methodName, params object[] args) {
 		foreach (Component c in components.ToArray()) {
-			if (c is MonoBehaviour && !c.destroyed) Engine.Call(c, methodName);
+			if (c is MonoBehaviour && !c.destroyed) Engine.Call(c, methodName, args);
 		}
 	}
 
