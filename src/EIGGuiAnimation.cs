@@ -50,9 +50,9 @@ public class EIGGuiAnimation : MonoBehaviour {
 		this.checkBack ();
 
 		if (this.isAnimationEnabled) {
-			// The frame comes from absolute time: at 0.5 frames per second each image shows for 2
+			// The frame counts from the scene's load: at 0.5 frames per second each image shows for 2
 			// s.
-			this.currentFrame = (int) (Time.time * this.framesPerSecond);
+			this.currentFrame = (int) (Time.timeSinceLevelLoad * this.framesPerSecond);
 			this.currentFrame %= this.animationFrames.Length;
 
 			// A lower index than last frame means a wrap. Without looping it holds the last image

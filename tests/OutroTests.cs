@@ -5,6 +5,8 @@ public class OutroTests : GameTest {
 
 	[Fact]
 	public void framesChangeAtTheirRateAndTheMapFollowsTheLast() {
+		Engine.LoadLevel(1);
+		run("wait 3");
 		Engine.LoadLevel(10);
 		run("wait 1");
 		Assert.Contains("DrawTexture (0, 0, 801, 480) OutroFrame1", screen);
