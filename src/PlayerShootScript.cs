@@ -36,7 +36,6 @@ public class PlayerShootScript : MonoBehaviour {
 
 		if (gameManager.canShoot (true)) {
 			
-			gameManager.shoot();
 			playShotSound ();
 			
 			Ray ray = Camera.main.ScreenPointToRay (screenPosition);
@@ -55,6 +54,7 @@ public class PlayerShootScript : MonoBehaviour {
 						GameObject targetedZombieObj = hit.transform.gameObject;
 						
 						if (targetedZombieObj.transform.parent == null) {
+							gameManager.shoot();
 							return false;
 						}
 						
@@ -103,6 +103,8 @@ public class PlayerShootScript : MonoBehaviour {
 				
 				script.shotInDirection(ray.direction);
 			}
+			// The shot is spent once resolved, so an emptied weapon gives way only before the next shot.
+			gameManager.shoot();
 			return true;
 		}
 		return false;

@@ -176,6 +176,23 @@ public class LevelTests : GameTest {
 	}
 
 	[Fact]
+	public void theLastShotFiresAsItsWeaponAndTheNextShotUsesTheNextWeapon() {
+		startLevel(0);
+		holdStill();
+		manager.changeWeapon();
+		manager.getCurrentWeapon().setBullets(1);
+		run("wait 0.5");
+		shootAt(new Vector3(0, 1.6f, 46.5f));
+		string log = takeLog();
+		Assert.Contains("Creating missle!", log);
+		Assert.Contains("Changing weapon", log);
+		Assert.Equal("Pistol", manager.getCurrentWeapon().weaponName);
+		shootAt(find("Barrel").transform.position);
+		Assert.DoesNotContain("Creating missle!", takeLog());
+		Assert.Equal(499, manager.getCurrentWeapon().getRemainingBullets());
+	}
+
+	[Fact]
 	public void theBazookaMissileBlowsTheZombieApartAndCollectsPickupsInTheBlast() {
 		startLevel(0);
 		holdStill();
