@@ -346,6 +346,9 @@ public class MapMenuScript : MonoBehaviour {
 			if(state == MenuShower.STATE_INVISIBLE)
 			{
 				// OnGUI draws the menu only in the description state, also when the Menu key opens it.
+				// Over the bare map, a panel closed earlier is dropped, as the main-menu location does.
+				if(renderState == RENDER_STATE_MAP)
+					currentLocationRenderer = null;
 				renderState = RENDER_STATE_DESCRIPTION;
 				menuShower.showMenu();
 			}
@@ -1473,7 +1476,7 @@ public class MenuShower
 		strS = playingMusic?"MUSIC OFF":"MUSIC ON";
 		if(GUI.Button(new Rect(leftPosition,yy , menuButtonWidth , menuButtonHeight) , strS))
 		{
-			guiHandler.gameManager.setPlayingMusic(!playingMusic , guiHandler.gameManager.getCurrentGameplayLevelIndex());
+			guiHandler.gameManager.setPlayingMusic(!playingMusic , guiHandler.gameManager.getMenuLevelIndex());
 		}
 		
 		yy+=menuButtonHeight + buttonMargin;

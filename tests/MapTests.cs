@@ -151,6 +151,9 @@ public class MapTests : GameTest {
 		Assert.False(manager.shouldMusicSound());
 		Assert.False(manager.shouldMusicPlay());
 		Assert.False(manager.audio.isPlaying);
+		run("click " + music);
+		Assert.Equal("MapMusic", manager.audio.clip.name);
+		Assert.True(manager.audio.isPlaying);
 
 		run("click " + controls);
 		Assert.Contains("\"NORMAL|TWO FINGERS|FINGER AIM\" selected=0", screen);
@@ -177,6 +180,10 @@ public class MapTests : GameTest {
 		Assert.DoesNotContain("BACK TO MAP", screen);
 		run("click " + shop, "wait 1.7", "key Escape", "wait 1.7");
 		Assert.DoesNotContain("ShopTitle", screen);
+		run("click " + hospital, "wait 1.7", "click " + back, "wait 1.7", "key Menu", "wait 1.3", "click " + back);
+		Assert.Contains("\"BACK TO MAP\"", screen);
+		Assert.DoesNotContain("HospitalPhoto", screen);
+		run("key Escape", "wait 1.3");
 		Assert.False(Engine.quit);
 		run("key Escape");
 		Assert.True(Engine.quit);
