@@ -1129,9 +1129,10 @@ public class ShopRenderer : SubMenuRenderer
         GUI.Label(new Rect(Screen.width/2 - numberLabelW/2f , numberLabelYPerc*Screen.height+currentY , numberLabelW , numberLabelW) , string.Empty+(currentWeaponToRender+1)+" / "+allWeapons.Length);
        
         Color wpCol = getWeaponColor();
-        
+        GUI.color = wpCol;
 		GUI.DrawTexture(new Rect(Screen.width/2 - wpTexture.width*widthSc/2f , weaponPercY*Screen.height+currentY , 
 		wpTexture.width*widthSc , wpTexture.height*widthSc) , wpTexture);
+		GUI.color = Color.white;
 		
 		GUI.skin.label.alignment = TextAnchor.UpperLeft;
 	}

@@ -80,8 +80,10 @@ public class MapTests : GameTest {
 		Assert.Contains("\"2 / 4\"", screen);
 		Assert.Contains("\"PRICE: 40 S\"", screen);
 		Assert.Contains("BuyWeapon", screen);
+		Assert.Contains("ShotgunIcon a=0.50", screen);
 		run("click " + buy);
 		Assert.Equal(5, manager.getCurrentMoney());
+		Assert.Contains("ShotgunIcon a=1.00", screen);
 		Assert.Contains("\"AMMO: 0\"", screen);
 		Assert.Contains("\"PRICE: 20 S for 10\"", screen);
 		Assert.DoesNotContain("BuyAmmo", screen);
