@@ -85,6 +85,7 @@ public static class Engine {
 			if (mb.started && mb.enabled && mb.owner.live && !mb.destroyed) Call(mb, "Update");
 		}
 		drawing = new List<string>();
+		GUI.clickTaken = false;
 		foreach (MonoBehaviour mb in LiveComponents<MonoBehaviour>()) {
 			if (!mb.started || !mb.enabled || !mb.owner.live) continue;
 			GUI.skin = null;

@@ -45,16 +45,26 @@ public static class GUI {
 	public static void DrawTexture(Rect rect, Texture image) { Draw("DrawTexture", rect, Name(image)); }
 	public static void DrawTexture(Rect rect, Texture image, ScaleMode mode, bool alphaBlend) { DrawTexture(rect, image); }
 
+	/// <summary>Set once a control has taken this frame's click; the others then don't see it.</summary>
+	internal static bool clickTaken;
+
+	/// <summary>The first control drawn this frame with the pressed mouse inside it takes the click.</summary>
+	static bool Take(bool pressed, Rect rect) {
+		if (clickTaken || !pressed || !rect.Contains(mouse)) return false;
+		clickTaken = true;
+		return true;
+	}
+
 	/// <summary>True on the frame the mouse button goes down inside the rect.</summary>
 	public static bool Button(Rect rect, string text) {
 		Draw("Button", rect, Quote(text));
-		return Input.GetMouseButtonDown(0) && rect.Contains(mouse);
+		return Take(Input.GetMouseButtonDown(0), rect);
 	}
 
 	/// <summary>The segment clicked this frame, else the one given.</summary>
 	public static int Toolbar(Rect rect, int selected, string[] texts) {
 		Draw("Toolbar", rect, Quote(string.Join("|", texts)) + " selected=" + selected);
-		if (Input.GetMouseButtonDown(0) && rect.Contains(mouse)) {
+		if (Take(Input.GetMouseButtonDown(0), rect)) {
 			return Math.Min(texts.Length - 1, (int)((mouse.x - rect.x) / rect.width * texts.Length));
 		}
 		return selected;
@@ -63,7 +73,7 @@ public static class GUI {
 	/// <summary>A held mouse inside the rect sets the value from its x; else the value stays.</summary>
 	public static float HorizontalSlider(Rect rect, float value, float left, float right) {
 		Draw("HorizontalSlider", rect, value.ToString("0.##", CultureInfo.InvariantCulture));
-		if (Input.GetMouseButton(0) && rect.Contains(mouse)) {
+		if (Take(Input.GetMouseButton(0), rect)) {
 			return left + (mouse.x - rect.x) / rect.width * (right - left);
 		}
 		return value;
