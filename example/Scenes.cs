@@ -370,7 +370,7 @@ public static class Scenes {
 		GameObject camera = make("Main Camera", player.transform, new Vector3(0, 1.6f, 0));
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
-		make("ZombieTarget", player.transform, Vector3.zero).AddComponent<AudioSource>();
+		make("ZombieTarget", player.transform, new Vector3(0, 0, 1)).AddComponent<AudioSource>();
 		make("ZombieLookTarget", player.transform, new Vector3(0, 1.6f, 0)).AddComponent<AudioSource>();
 		GameObject trigger = make("PlayerTrigger", player.transform, Vector3.zero);
 		trigger.tag = "PlayerCollider";

@@ -223,12 +223,12 @@ public class LevelTests : GameTest {
 		Animation staticPart = find("Enemies/StaticZombie/FirstZombie/Head").animation;
 		Transform vehicle = find("Enemies/Vehicle").transform;
 		Assert.False(staticPart.isPlaying);
-		run("wait 5.5");
+		run("wait 5");
 		Assert.False(staticPart.isPlaying);
 		run("wait 0.5");
 		Assert.True(staticPart.isPlaying);
 
-		run("wait 2.5");
+		run("wait 3");
 		near(new Vector3(14, 0, 20), vehicle.position);
 		Assert.DoesNotContain("Starting vehicle", takeLog());
 		run("wait 0.5");
@@ -295,6 +295,27 @@ public class LevelTests : GameTest {
 		Assert.True(player.position.z < z - 10f);
 		Assert.Contains("Destroying enemiesssss....", takeLog());
 		near(new Vector3(14, 0, 20), find("Enemies/Vehicle").transform.position);
+	}
+
+	[Fact]
+	public void aSeekerStopsInViewWhereItBitesIsShotDownAndItsPickupIsTouched() {
+		startLevel(0);
+		for (int i = 0; i < 1000 && manager.getCurrentEnergy() == 100; i++) Engine.Frame();
+		run("wait 0.5");
+		Transform seeker = find("Enemies/Vehicle/Seeker").transform;
+		Vector3 bitten = seeker.position;
+		near(player.position + new Vector3(0, 0, 1), bitten);
+		find("First Person Controller/ZombieTarget").transform.position += new Vector3(3, 0, 0);
+		run("wait 0.5");
+		near(bitten, seeker.position);
+
+		// A seed under which the kill drops a pickup (a chance of 0.8), here money.
+		UnityEngine.Random.seed = 1;
+		Vector3 body = find("Enemies/Vehicle/Seeker/FirstZombie/Body").transform.position;
+		for (int i = 0; i < 4; i++) shootAt(body);
+		Assert.Equal(1, manager.statsCounter.killedZombies);
+		Assert.Contains("Has znajdzka collider", takeLog());
+		Assert.Equal(100, manager.getCurrentMoney());
 	}
 
 	[Fact]
