@@ -40,10 +40,9 @@ public class Collider : Component {
 }
 
 public class SphereCollider : Collider {
-	public Vector3 center;
 	public float radius = 0.5f;
 
-	internal Vector3 worldCenter { get { return transform.TransformPoint(center); } }
+	internal Vector3 worldCenter { get { return transform.position; } }
 	internal float worldRadius {
 		get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
 	}
@@ -51,8 +50,6 @@ public class SphereCollider : Collider {
 
 public struct RaycastHit {
 	public Vector3 point;
-	public float distance;
-	public Collider collider;
 	public Transform transform;
 }
 
@@ -81,8 +78,6 @@ public static class Physics {
 			found = true;
 			Rigidbody body = c.attachedRigidbody;
 			hit.point = ray.origin + ray.direction * t;
-			hit.distance = t;
-			hit.collider = c;
 			hit.transform = body != null ? body.transform : c.transform;
 		}
 		return found;

@@ -18,7 +18,6 @@ public struct Vector2 {
 	public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-	public override string ToString() { return "(" + Vector3.Text(x) + ", " + Vector3.Text(y) + ")"; }
 }
 
 public struct Vector3 {
@@ -55,7 +54,6 @@ public struct Vector3 {
 	}
 	public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 	public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-	public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 	public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 	public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 	public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -97,7 +95,6 @@ public struct Quaternion {
 			}
 			return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 		}
-		set { this = Euler(value); }
 	}
 
 	static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a >= 359.9999f) a = 0; return a; }
@@ -189,8 +186,6 @@ public static class Mathf {
 	public static float Abs(float f) { return Math.Abs(f); }
 	public static float Min(float a, float b) { return Math.Min(a, b); }
 	public static float Max(float a, float b) { return Math.Max(a, b); }
-	public static int Min(int a, int b) { return Math.Min(a, b); }
-	public static int Max(int a, int b) { return Math.Max(a, b); }
 	public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 	public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 	public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }

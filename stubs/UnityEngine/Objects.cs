@@ -51,7 +51,6 @@ public class GameObject : Object {
 	}
 
 	public Transform transform { get { return (Transform)components[0]; } }
-	public GameObject gameObject { get { return this; } }
 
 	/// <summary>Live: in the running scene, neither destroyed nor part of a prefab.</summary>
 	internal bool live {
@@ -144,7 +143,6 @@ public class Component : Object {
 	public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
 	public Rigidbody rigidbody { get { return owner.rigidbody; } }
 	public AudioSource audio { get { return owner.audio; } }
-	public Animation animation { get { return owner.animation; } }
 	public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 	public Collider collider { get { return owner.collider; } }
 }
