@@ -60,8 +60,4 @@ public abstract class GameTest : IDisposable {
 	protected static GameObject find(string path) { return GameObject.Find(path); }
 
 	protected static GameManagerScript manager { get { return find("GameManager").GetComponent<GameManagerScript>(); } }
-
-	protected static T field<T>(object target, string name) {
-		return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
-	}
 }

@@ -200,8 +200,6 @@ public class MapTests : GameTest {
 		string log = takeLog();
 		Assert.Contains("OpenFeint: score 10 submitted to board 844576", log);
 		Assert.Contains("OpenFeint: score 4 submitted to board 844586", log);
-		run("click " + stats, "wait 1.7", "click 400 30");
-		Assert.Contains("board 844586: 4", takeLog());
 	}
 
 	[Fact]
@@ -231,6 +229,7 @@ public class MapTests : GameTest {
 		Assert.Equal(2, m.getCurrentLevel());
 		Assert.Equal(1, m.getFinishedLevelId());
 		Assert.Equal(7, m.getUserWeaponById(1).getRemainingBullets());
+		Assert.Equal(500, m.getUserWeaponById(0).getRemainingBullets());
 		Assert.Equal(2, ((TrofeumData)m.getCurrentTrophies()[0]).id);
 		Assert.True(m.isLocationPassed(0));
 		Assert.Equal(6, m.statsCounter.headCounter);

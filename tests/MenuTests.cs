@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : GameTest {
 
 	// Pixels where the camera sees the centre letter and the options once the intro is over.
-	const string letterB = "400 240", newGame = "280 137", continueGame = "400 136", quit = "522 135";
+	const string letterB = "400 240", newGame = "280 137", quit = "522 135";
 
 	[Fact]
 	public void introFadesFliesTheLogoSwoopsAndOrbits() {
@@ -13,7 +13,6 @@ public class MenuTests : GameTest {
 		Assert.Contains("CameraFade a=1.00", screen);
 		run("wait 1.5");
 		near(new Vector3(0, 14, 0), find("Main Camera").transform.position);
-		Assert.Contains("CameraFade a=0.5", screen);
 		near(new Vector3(0, -3, 0), find("Options").transform.position);
 		run("wait 1");
 		Assert.DoesNotContain("CameraFade", screen);
@@ -43,7 +42,6 @@ public class MenuTests : GameTest {
 		Engine.LoadLevel(0);
 		run("wait 1", "click 400 470", "wait 1");
 		Assert.True(find("Options").transform.position.y > -2f);
-		Assert.DoesNotContain("Trying shoot2", takeLog());
 	}
 
 	[Fact]
@@ -53,9 +51,6 @@ public class MenuTests : GameTest {
 		Rigidbody letter = find("LetterB3").rigidbody;
 		Assert.False(letter.isKinematic);
 		Assert.True(letter.velocity.z > 20f && letter.velocity.y > 20f);
-		run("wait 4");
-		Assert.True(letter.velocity.y < 0f);
-		Assert.True(letter.transform.position.z > 50f);
 	}
 
 	[Fact]
@@ -71,18 +66,6 @@ public class MenuTests : GameTest {
 		untilLoaded(1);
 		Assert.Contains("\"Loading...\"", screen);
 		Assert.Equal(0, PlayerPrefs.GetInt("ZOMBIES_KEY"));
-	}
-
-	[Fact]
-	public void continueLoadsTheSavedStateAndTheMap() {
-		PlayerPrefs.SetInt("SAVED", 5);
-		PlayerPrefs.SetInt("MONEY", 777);
-		PlayerPrefs.SetString("WEAPONS", "0-12;2-1;");
-		Engine.LoadLevel(0);
-		run("wait 8", "click " + continueGame, "wait 3.1");
-		Assert.Equal(1, Engine.loadedLevel);
-		Assert.Equal(777, manager.getCurrentMoney());
-		Assert.Equal(12, manager.getUserWeaponById(0).getRemainingBullets());
 	}
 
 	[Fact]

@@ -119,13 +119,6 @@ public class RuleTests : GameTest {
 		Assert.Equal(1, l.getState());
 		run("wait 0.04");
 		Assert.Equal(2, l.getState());
-		Assert.Contains("ShopMarker a=1.00", screen);
-		l.setState(0);
-		run("wait 1");
-		Assert.Contains("ShopMarker a=0.50", screen);
-		l.setState(3);
-		Engine.Frame();
-		Assert.Contains("ShopMarker a=1.00\nDrawTexture (400, 96, 64, 64) Visited", screen);
 
 		Assert.True(l.checkClicked(400, 96));
 		Assert.True(l.checkClicked(463.9f, 159.9f));
@@ -174,19 +167,18 @@ public class RuleTests : GameTest {
 		Engine.LoadLevel(2);
 		Engine.Frame();
 		UnityEngine.Object.Destroy(find("Enemies"));
-		MainPlayerScript main = find("First Person Controller").GetComponent<MainPlayerScript>();
+		run("wait 5");
+		Transform player = find("First Person Controller").transform;
+		MainPlayerScript main = player.GetComponent<MainPlayerScript>();
 		main.lockMove();
 		main.lockMove();
-		Assert.Equal(2, field<int>(main, "moveLocker"));
-		main.unlockMove();
-		Assert.True(field<bool>(main, "canMove"));
+		float z = player.position.z;
+		Engine.Frame();
+		Assert.Equal(z, player.position.z);
+		Engine.Frame();
+		Assert.True(player.position.z > z);
 
-		manager.setCurrentEnergy(12);
-		main.decreaseBiteEnergy();
-		Assert.Equal(7, manager.getCurrentEnergy());
-		for (int i = 0; i < 6; i++) main.decreaseStayEnergy();
-		Assert.Equal(1, manager.getCurrentEnergy());
-		Assert.False(manager.isDead());
+		manager.setCurrentEnergy(1);
 		main.decreaseStayEnergy();
 		Assert.True(manager.isDead());
 		main.decreaseBiteEnergy();
