@@ -12,13 +12,13 @@ public class Rigidbody : Component {
 	public Vector3 angularVelocity;
 
 	public void AddForce(Vector3 force) {
-		if (!isKinematic) velocity += force / mass * Physics.step;
+		if (!isKinematic) velocity += force / mass * Time.step;
 	}
 	/// <summary>Only the linear part of the push is kept.</summary>
 	public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 	public void AddTorque(Vector3 torque) {
 		if (isKinematic) return;
-		angularVelocity += torque / mass * Physics.step;
+		angularVelocity += torque / mass * Time.step;
 		if (angularVelocity.magnitude > Physics.maxAngularVelocity) angularVelocity = angularVelocity.normalized * Physics.maxAngularVelocity;
 	}
 }
@@ -54,7 +54,6 @@ public struct RaycastHit {
 }
 
 public static class Physics {
-	internal const float step = 0.02f;
 	internal const float maxAngularVelocity = 7f;
 	internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 	const int defaultLayers = ~(1 << 2);
