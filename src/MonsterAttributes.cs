@@ -190,8 +190,7 @@ public class MonsterAttributes : MonoBehaviour {
 		targetGameObject.rigidbody.isKinematic = false;
 		// Moves the part three levels up, out of the animated hierarchy, so it falls on its own.
 		targetGameObject.transform.parent = targetGameObject.transform.parent.parent.parent;
-		Vector3 rdir = hitPos - targetGameObject.transform.position;
-		targetGameObject.rigidbody.AddForceAtPosition(dir, rdir);
+		targetGameObject.rigidbody.AddForceAtPosition(dir, hitPos);
 		// The Animation is removed from a detached part.
 		if (targetGameObject.GetComponent<Animation>()) {
 			Destroy(targetGameObject.GetComponent<Animation>());

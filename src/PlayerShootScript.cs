@@ -81,9 +81,8 @@ public class PlayerShootScript : MonoBehaviour {
 						Transform enableColliderObj = hit.transform;
 						GameObject rigidObject = enableColliderObj.gameObject;
 						
-						Vector3 rdir = hit.point - rigidObject.transform.position;
 						Vector3 dir = ray.direction.normalized * gameManager.currentWeaponShootForce () + new Vector3 (0, gameManager.currentWeaponShootYModifier(), 0);
-						rigidObject.rigidbody.AddForceAtPosition (dir, rdir);
+						rigidObject.rigidbody.AddForceAtPosition (dir, hit.point);
 					} else {
 						Debug.Log ("creating explosion");
 						createGunExplosion (hit.point);

@@ -165,6 +165,8 @@ public class LevelTests : GameTest {
 
 		shootAt(find("Barrel").transform.position);
 		Assert.True(find("Barrel").rigidbody.velocity.z > 10f);
+		// Pushed at the hit point, near its centre, the barrel hardly turns.
+		Assert.True(find("Barrel").rigidbody.angularVelocity.magnitude < 1f);
 	}
 
 	[Fact]

@@ -14,8 +14,8 @@ public class Rigidbody : Component {
 	public void AddForce(Vector3 force) {
 		if (!isKinematic) velocity += force / mass * Time.step;
 	}
-	/// <summary>Only the linear part of the push is kept.</summary>
-	public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
+	/// <summary>A push at a world point off the centre also turns the body.</summary>
+	public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); AddTorque(Vector3.Cross(position - transform.position, force)); }
 	public void AddTorque(Vector3 torque) {
 		if (isKinematic) return;
 		angularVelocity += torque / mass * Time.step;
