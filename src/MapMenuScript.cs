@@ -480,17 +480,20 @@ public class MapLocationDescriptionRenderer :  SubMenuRenderer{
 		   widthSc*location.locationPhoto.height) , location.locationPhoto);
 		}
 		
+		// Without a photo the text spans the panel inside the photo's margin.
+		float textWidth = location.locationPhoto != null ? widthSc*location.locationPhoto.width : Screen.width - 2*locationX;
+		
 		// Locked locations show no mission buttons, only the required-level message.
 		if(location.getState() != STATE_NOT_AVAILABLE)
 		{
 		    GUI.DrawTexture(new Rect(leftButtonPosX , buttonsPosY+currentY , butW , butH) , beginMisionGirl);
 		    GUI.DrawTexture(new Rect(rightButtonPosX , buttonsPosY+currentY, butW , butH) , beginMisionBoy);
 		    GUI.skin = mapScript.descriptionLocationBlackLabelSkin;
-		    GUI.Label(new Rect(locationX , textPositionY+currentY, widthSc*location.locationPhoto.width , textHeight) , location.description);
+		    GUI.Label(new Rect(locationX , textPositionY+currentY, textWidth , textHeight) , location.description);
 		}else
 		{
 			GUI.skin = mapScript.descriptionLocationBlackLabelSkin;
-			GUI.Label(new Rect(locationX , textPositionY+currentY, widthSc*location.locationPhoto.width , textHeight) , "\nYOU NEED TO HAVE EXPERIENCE LEVEL "+location.requiredLevel+" TO VISIT THIS LOCATION...");
+			GUI.Label(new Rect(locationX , textPositionY+currentY, textWidth , textHeight) , "\nYOU NEED TO HAVE EXPERIENCE LEVEL "+location.requiredLevel+" TO VISIT THIS LOCATION...");
 		}
 		
 		

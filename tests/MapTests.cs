@@ -58,7 +58,11 @@ public class MapTests : GameTest {
 	public void theGirlButtonStartsTheLevelWithTheGirl() {
 		openMap();
 		manager.setRescue(1);
-		run("click " + hospital, "wait 1.7", "click " + girl);
+		// A location without a photo still shows its text and its buttons.
+		find("Hospital").GetComponent<MapLocationScript>().locationPhoto = null;
+		run("click " + hospital, "wait 1.7");
+		Assert.Contains("\"Hospital: people are trapped here.\"", screen);
+		run("click " + girl);
 		Assert.Equal(2, Engine.loadedLevel);
 		Assert.Equal(0, manager.getRescueBoyOrGirl());
 	}
