@@ -14,7 +14,8 @@ public class MissleHurtColliderScript : MonoBehaviour {
 
 
 	/// <summary>
-	/// Stay repeats the check for everything still inside the blast, not only on first contact.
+	/// Stay repeats the check for everything still inside the blast, not only on first contact. A
+	/// pickup counts once, as it is thrown away when collected.
 	/// </summary>
 	void OnTriggerStay(Collider other) {
 		

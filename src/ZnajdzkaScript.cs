@@ -70,6 +70,10 @@ public class ZnajdzkaScript : MonoBehaviour {
 	}
 
 	public void getZnajdzka(){
+		// A pickup that was thrown away has been collected already.
+		if(thrown){
+			return;
+		}
 		playerScript.changePlayerStatus(GetComponent<ZnajdzkaDataScript>());
 		// The pickup stays for znajdzkaFlyTime seconds after its effect is applied.
 		Destroy(gameObject, znajdzkaFlyTime);

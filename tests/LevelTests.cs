@@ -205,8 +205,8 @@ public class LevelTests : GameTest {
 		Assert.Null(find("Enemies/Zombie/FirstZombie/Body"));
 		Assert.Equal(1, manager.statsCounter.killedZombies);
 		Assert.Equal(110, manager.getCurrentExperiencePoints());
-		// The blast collects a pickup again on every step that the pickup stays inside it.
-		Assert.Equal(400, manager.getCurrentMoney());
+		// The pickup counts once, although it stays inside the blast for several steps.
+		Assert.Equal(100, manager.getCurrentMoney());
 		run("wait 2");
 		Assert.Null(find("Missile(Clone)"));
 	}
