@@ -192,6 +192,9 @@ public class GUIPlaymodeScript : MonoBehaviour {
 		if(emulateOnComputer) {
 			if(Input.GetMouseButton(0)) {
 				handleOneFingerDelta(Input.mousePosition);
+			} else {
+				// With the button up, the reference point is reset as it is with no fingers down.
+				lastDistance = Vector2.zero;
 			}
 		} else {
 			// A new touch on the weapon icon switches weapons and ends handling for this frame, so
