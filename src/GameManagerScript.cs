@@ -138,7 +138,7 @@ public class GameManagerScript : MonoBehaviour {
 			
 			// Stored as "id;id;" with a trailing separator; loadPassedLevels skips the empty piece
 			// after the last ';'.
-			str = str + string.Empty + lev + ";";
+			str = str + lev + ";";
 		}
 		
 		PlayerPrefs.SetString(PASSED_LEVELS_KEY, str);
@@ -192,7 +192,7 @@ public class GameManagerScript : MonoBehaviour {
 			
 			// Each weapon is stored as "id-bullets;", for example "2-30;"; loadWeapons splits on
 			// ';' and then on '-'.
-			str = str + string.Empty + w.id + "-"+w.getRemainingBullets()+";";
+			str = str + w.id + "-"+w.getRemainingBullets()+";";
 		}
 		
 		PlayerPrefs.SetString(WEAPONS_KEY, str);
@@ -202,9 +202,9 @@ public class GameManagerScript : MonoBehaviour {
 		string str = string.Empty;
 		
 		for(int i=0; i< trofeums.Count; i++) {
-			TrofeumData w = (TrofeumData)trofeums[i];
+			TrofeumData trofeum = (TrofeumData)trofeums[i];
 			
-			str = str + string.Empty + w.id + ";";
+			str = str + trofeum.id + ";";
 		}
 		
 		PlayerPrefs.SetString(TROPHIES_KEY, str);
@@ -675,13 +675,13 @@ public class GameManagerScript : MonoBehaviour {
 	public bool shouldMusicPlay() {
 		int musicIn = PlayerPrefs.GetInt(MUSIC_KEY);
 		// 0 means the key was never set, so music defaults to on; 2 is on and 1 is off.
-		return musicIn == 2 || musicIn == 0 ? true : false;
+		return musicIn == 2 || musicIn == 0;
 	}
 	
 	public bool shouldMusicSound() {
 		int soundIn = PlayerPrefs.GetInt(SOUND_KEY);
 		// Same encoding as music: unset or 2 means on.
-		return soundIn == 2 || soundIn == 0 ? true : false;
+		return soundIn == 2 || soundIn == 0;
 	}
 
 	public void renderLoadingLabel ()
@@ -878,8 +878,7 @@ public class GameManagerScript : MonoBehaviour {
 		}
 
 		private float loadPlayTime() {
-						float loadedTotalPlayed = PlayerPrefs.GetFloat(TIME_KEY);
-						return loadedTotalPlayed;
+						return PlayerPrefs.GetFloat(TIME_KEY);
 		}
 		
 		
