@@ -262,8 +262,8 @@ public class GameManagerScript : MonoBehaviour {
 					int id = int.Parse(strWeap[0]);
 					int numOfBulletsInt = int.Parse(strWeap[1]);
 				
-					// addWeapon adds bullets to a weapon already owned, so weapons set up in
-					// initWeapons keep their bullets and gain the saved count.
+					// currentWeapons was cleared above, so each saved weapon gets exactly its saved
+					// count; addWeapon adds bullets only to an id saved twice.
 					addWeapon(id, numOfBulletsInt);
 				}
 			}
