@@ -85,7 +85,7 @@ public class GUIPlaymodeScript : MonoBehaviour {
 	private bool emulateOnComputer = false;
 	
 	void Start () {
-		gameManager = GameObject.Find("GameManager").GetComponent<GameManagerScript>() as GameManagerScript;
+		gameManager = GameObject.Find("GameManager").GetComponent<GameManagerScript>();
 		defaultLabelWidth = Screen.width/4;
 		moveCrosshairSize = (int)(moveCrosshairPercent*Screen.height);
 		fireSize = (int)(firePercent*Screen.height);

@@ -73,7 +73,7 @@ public class MapMenuScript : MonoBehaviour {
 	
 	private Vector2 pixelsToPercents(int ww , int hh)
 	{
-		Vector2 retVal = new Vector2((float)ww/(float)Screen.width , (float)hh/(float)Screen.height);
+		Vector2 retVal = new Vector2((float)ww/Screen.width , (float)hh/Screen.height);
 		return retVal;
 	}
 	
@@ -264,7 +264,7 @@ public class MapMenuScript : MonoBehaviour {
 			if(renderState == RENDER_STATE_DESCRIPTION)
 			{
 				if(currentLocationRenderer != null)
-                   if(currentLocationRenderer.handleClick(Input.mousePosition)){}
+                   currentLocationRenderer.handleClick(Input.mousePosition);
 			}
 		}
 		// Back and menu keys are checked every frame, whether or not there was a click.
@@ -621,10 +621,10 @@ public class TrophiesRenderer : SubMenuRenderer
 		
 		// Leftover width is shared by the gaps between columns. For example, a width of 800 with
 		// xmarg 96 and fotoW 120 gives (800 - 192 - 480) / 3 = 42.67.
-		fotoSpaceX = (float)(Screen.width - 2*xmarg - trophiesColumns*fotoW)/(trophiesColumns - 1);
+		fotoSpaceX = (Screen.width - 2*xmarg - trophiesColumns*fotoW)/(trophiesColumns - 1);
 		// Leftover height below ymarg is split into one gap per row. For example, a height of 480
 		// with ymarg 144 and fotoH 100 gives (480 - 144 - 200) / 2 = 68.
-		fotoSpaceY = (Screen.height - ymarg*(1)
+		fotoSpaceY = (Screen.height - ymarg
 		- trophiesRows * fotoH)/trophiesRows;
 		
 		labYMarg *= Screen.height;
@@ -1541,7 +1541,7 @@ public class MenuShower
 		float sens = guiHandler.gameManager.getCrosshairSpeed();
 		
 		sens = GUI.HorizontalSlider(new Rect(lefty + buttonMargin , 
-		yy +  menuButtonHeight*2, sizza - buttonMargin*2 , 30f) , (float)sens , 1f , 20f);
+		yy +  menuButtonHeight*2, sizza - buttonMargin*2 , 30f) , sens , 1f , 20f);
 		
 		// The slider gives 1 to 20, and only whole values are stored.
 		guiHandler.gameManager.setCrosshairSpeed(Mathf.Round(sens));
