@@ -106,9 +106,7 @@ public class LetterShootScript : MonoBehaviour {
 	
 	void checkContinueHidden() {
 	
-		bool b = gameManager.canLoadState();
-		
-		if (!b) {
+		if (!gameManager.canLoadState()) {
 			
 			// Without a saved state there is nothing to continue, so the Continue option is
 			// removed.

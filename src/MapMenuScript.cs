@@ -32,7 +32,7 @@ public class MapMenuScript : MonoBehaviour {
 	private Vector2 deltaPos = new Vector2(0f , 0f);
 	
 	private const int RENDER_STATE_MAP = 0 , RENDER_STATE_DESCRIPTION = 1;
-	private int renderState = 0;
+	private int renderState = RENDER_STATE_MAP;
 	public Texture backgroundTxt;
 	public Texture beginMisionGirl , beginMisionBoy ,visitedTxt;
 	public Texture arrowTexture , buyWeaponTexture , buyAmmoTexture , shopTexture , dollarTexture;
@@ -73,8 +73,7 @@ public class MapMenuScript : MonoBehaviour {
 	
 	private Vector2 pixelsToPercents(int ww , int hh)
 	{
-		Vector2 retVal = new Vector2((float)ww/Screen.width , (float)hh/Screen.height);
-		return retVal;
+		return new Vector2((float)ww/Screen.width , (float)hh/Screen.height);
 	}
 	
 	private void Awake()
@@ -1110,8 +1109,7 @@ public class ShopRenderer : SubMenuRenderer
 		{
 		   transparency = 0.5f;	
 		}
-		Color retVal =  new Color(1f , 1f , 1f ,transparency);
-		return retVal;
+		return new Color(1f , 1f , 1f ,transparency);
 	}
 	
 	//Function to render the name of the current shown weapon
@@ -1131,8 +1129,7 @@ public class ShopRenderer : SubMenuRenderer
 		GUI.skin.label.alignment = TextAnchor.UpperCenter;
         GUI.Label(new Rect(Screen.width/2 - numberLabelW/2f , numberLabelYPerc*Screen.height+currentY , numberLabelW , numberLabelW) , string.Empty+(currentWeaponToRender+1)+" / "+allWeapons.Length);
        
-        Color wpCol = getWeaponColor();
-        GUI.color = wpCol;
+        GUI.color = getWeaponColor();
 		GUI.DrawTexture(new Rect(Screen.width/2 - wpTexture.width*widthSc/2f , weaponPercY*Screen.height+currentY , 
 		wpTexture.width*widthSc , wpTexture.height*widthSc) , wpTexture);
 		GUI.color = Color.white;

@@ -84,9 +84,7 @@ public class PlayerColliderScript : MonoBehaviour {
 				Transform animationTransf = collisionObjTransf.parent;
 				if(animationTransf){
 					
-					Transform ret = animationTransf.parent;
-					
-					return ret;
+					return animationTransf.parent;
 				}
 			}
 		}
