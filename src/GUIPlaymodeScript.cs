@@ -759,20 +759,20 @@ public class GUIPlaymodeScript : MonoBehaviour {
 				hideMenu();
 			}
 
-			bool isPlaying = guiHandler.gameManager.shouldMusicSound();
+			bool playingSound = guiHandler.gameManager.shouldMusicSound();
 			
 			top += menuButtonHeight + buttonMargin;
-			string type = isPlaying ? "SOUND OFF" : "SOUND ON";
-			if(GUI.Button(new Rect(leftPosition, top, menuButtonWidth, menuButtonHeight), type)) {
-				guiHandler.gameManager.setPlayingSound(!isPlaying);
+			string buttonText = playingSound ? "SOUND OFF" : "SOUND ON";
+			if(GUI.Button(new Rect(leftPosition, top, menuButtonWidth, menuButtonHeight), buttonText)) {
+				guiHandler.gameManager.setPlayingSound(!playingSound);
 			}
 			
-			bool isPlayingm = guiHandler.gameManager.shouldMusicPlay();
+			bool playingMusic = guiHandler.gameManager.shouldMusicPlay();
 			
 			top += menuButtonHeight + buttonMargin;
-			type = isPlayingm ? "MUSIC OFF" : "MUSIC ON";
-			if(GUI.Button(new Rect(leftPosition, top, menuButtonWidth, menuButtonHeight), type)) {
-				guiHandler.gameManager.setPlayingMusic(!isPlayingm, guiHandler.gameManager.getCurrentGameplayLevelIndex());
+			buttonText = playingMusic ? "MUSIC OFF" : "MUSIC ON";
+			if(GUI.Button(new Rect(leftPosition, top, menuButtonWidth, menuButtonHeight), buttonText)) {
+				guiHandler.gameManager.setPlayingMusic(!playingMusic, guiHandler.gameManager.getCurrentGameplayLevelIndex());
 			}
 			
 			top += menuButtonHeight + buttonMargin;
@@ -789,51 +789,51 @@ public class GUIPlaymodeScript : MonoBehaviour {
 		
 		public void renderControlsMenu() {
 			// The controls page is at least 390 px wide so the help text fits.
-			float menuButtonWidth2 = menuButtonWidth;
+			float controlsWidth = menuButtonWidth;
 			
-			if(menuButtonWidth2 < 390) {
-				menuButtonWidth2 = 390; 
+			if(controlsWidth < 390) {
+				controlsWidth = 390; 
 			}
 			
-			float leftPosition2 = Screen.width/2 - menuButtonWidth2/2;
+			float controlsLeft = Screen.width/2 - controlsWidth/2;
 			
-			GUI.Box(new Rect(leftPosition2 - buttonMargin, currentTopY - buttonMargin, menuButtonWidth2 + 2*buttonMargin, totalH), "CONTROLS");
+			GUI.Box(new Rect(controlsLeft - buttonMargin, currentTopY - buttonMargin, controlsWidth + 2*buttonMargin, totalH), "CONTROLS");
 
 			float top = currentTopY + 30f;
 			
 			string[] controlNames = new string[] {"NORMAL", "TWO FINGERS", "FINGER AIM"}; 
 			
-			int n = guiHandler.gameManager.getUseCrosshair();
+			int selectedControl = guiHandler.gameManager.getUseCrosshair();
 			
 			// Control modes are 1-based and toolbar indexes are 0-based, hence the -1 here and the
 			// +1 when storing.
-			n = GUI.Toolbar (new Rect(leftPosition2, top, menuButtonWidth2, menuButtonHeight), n-1,controlNames);
+			selectedControl = GUI.Toolbar (new Rect(controlsLeft, top, controlsWidth, menuButtonHeight), selectedControl-1,controlNames);
 			
-			guiHandler.gameManager.changeUseCrosshair(n+1);
+			guiHandler.gameManager.changeUseCrosshair(selectedControl+1);
 
 			top += menuButtonHeight + buttonMargin;
 			
-			switch(n) {
+			switch(selectedControl) {
 				case 0:
-					GUI.Box(new Rect(leftPosition2, top, menuButtonWidth2, menuButtonHeight*3), "NORMAL CONTROL\nDrag your finger on left pad to aim\nand tap right pad to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
+					GUI.Box(new Rect(controlsLeft, top, controlsWidth, menuButtonHeight*3), "NORMAL CONTROL\nDrag your finger on left pad to aim\nand tap right pad to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
 					break;
 				case 1:
-					GUI.Box(new Rect(leftPosition2, top, menuButtonWidth2, menuButtonHeight*3), "TWO FINGERS CONTROL\nDrag two fingers over the screen to aim\nand move them away to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
+					GUI.Box(new Rect(controlsLeft, top, controlsWidth, menuButtonHeight*3), "TWO FINGERS CONTROL\nDrag two fingers over the screen to aim\nand move them away to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
 					break;
 				case 2:
-					GUI.Box(new Rect(leftPosition2, top, menuButtonWidth2, menuButtonHeight*3), "FINGER AIM CONTROL\nDrag crosshair over the screen to aim\nand tap right pad to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
+					GUI.Box(new Rect(controlsLeft, top, controlsWidth, menuButtonHeight*3), "FINGER AIM CONTROL\nDrag crosshair over the screen to aim\nand tap right pad to give a shot\nSENSITIVITY: " + guiHandler.gameManager.getCrosshairSpeed());
 					break;
 			}
 			
-			float sensititivty = guiHandler.gameManager.getCrosshairSpeed();
+			float sensitivity = guiHandler.gameManager.getCrosshairSpeed();
 			
 			// Sensitivity ranges from 1 to 20 and is stored as a whole number.
-			sensititivty = GUI.HorizontalSlider(new Rect(leftPosition2 + buttonMargin, top+menuButtonHeight*2, menuButtonWidth2 - 2*buttonMargin, 30), sensititivty, 1, 20);
+			sensitivity = GUI.HorizontalSlider(new Rect(controlsLeft + buttonMargin, top+menuButtonHeight*2, controlsWidth - 2*buttonMargin, 30), sensitivity, 1, 20);
 			
-			guiHandler.gameManager.setCrosshairSpeed(Mathf.Round(sensititivty));
+			guiHandler.gameManager.setCrosshairSpeed(Mathf.Round(sensitivity));
 			
 			
-			if(GUI.Button(new Rect(leftPosition2, currentTopY - 2*buttonMargin + totalH - menuButtonHeight, menuButtonWidth2, menuButtonHeight), "DONE")) {
+			if(GUI.Button(new Rect(controlsLeft, currentTopY - 2*buttonMargin + totalH - menuButtonHeight, controlsWidth, menuButtonHeight), "DONE")) {
 				menuPage = 0;
 			}
 		}
@@ -893,8 +893,8 @@ public class GUIPlaymodeScript : MonoBehaviour {
 		int left = Screen.width/2 - defaultLabelWidth/2;
 		
 		if(gameManager.getHasAdvert()) {
-			int w = topMargin + levelLabelHeight;
-			top = w +heartTexture.height +  topMargin;
+			int energyTop = topMargin + levelLabelHeight;
+			top = energyTop +heartTexture.height +  topMargin;
 			left = leftMargin;
 			
 			GUI.skin.label.alignment = TextAnchor.UpperLeft;
@@ -923,20 +923,20 @@ public class GUIPlaymodeScript : MonoBehaviour {
 		
 		int top = topMargin+levelLabelHeight;
 		// The heart is centred vertically in the energy row, then raised 4 px.
-		int j = top + (energyLabelHeight - heartTexture.height)/2 - 4;
-		GUI.DrawTexture(new Rect(leftMargin, j, heartTexture.width, heartTexture.height), heartTexture);
+		int heartY = top + (energyLabelHeight - heartTexture.height)/2 - 4;
+		GUI.DrawTexture(new Rect(leftMargin, heartY, heartTexture.width, heartTexture.height), heartTexture);
 		GUI.Label(new Rect(2*leftMargin + heartTexture.width, top, defaultLabelWidth, energyLabelHeight), ""+currentEnergy);
 	}
 	
 	/// <summary>
-	/// ff is a bit mask: 1 draws the aim pad at bottom-left, 2 draws the fire pad at bottom-right.
+	/// pads is a bit mask: 1 draws the aim pad at bottom-left, 2 draws the fire pad at bottom-right.
 	/// </summary>
-	void renderMoveCrossHairField(int ff) {
-		if((ff & 1) == 1) {
+	void renderMoveCrossHairField(int pads) {
+		if((pads & 1) == 1) {
 			GUI.DrawTexture(new Rect(moveCrosshairSize/4, Screen.height- 3*moveCrosshairSize/4, moveCrosshairSize/2, moveCrosshairSize/2), moveCrosshairTexture);
 		}
 		
-		if((ff & 2) == 2) {
+		if((pads & 2) == 2) {
 			GUI.DrawTexture(new Rect(Screen.width- 3*fireSize/4, Screen.height- 3*fireSize/4, fireSize/2, fireSize/2), fireTexture);
 		}
 	}
@@ -999,7 +999,7 @@ public class GUIPlaymodeScript : MonoBehaviour {
 	void handleMultiTouchNormalCrosshairMove() {
 		for(int i = 0; i < Input.touchCount; i++) {
 			if(Input.GetTouch(i).phase == TouchPhase.Moved) {
-				if(handleCrosshairMove2(Input.GetTouch(i).position)) {
+				if(handleTouchCrosshairMove(Input.GetTouch(i).position)) {
 					return;
 				}
 			}
@@ -1010,16 +1010,16 @@ public class GUIPlaymodeScript : MonoBehaviour {
 	/// This is the touch variant of the pad check. The pad starts at the screen corner, but y still
 	/// subtracts topMargin, so the top 5 px of the pad clamp to the top of the screen.
 	/// </summary>
-	bool handleCrosshairMove2(Vector3 mousePos) {
-		if(mousePos.y >= 0) {
-			if(mousePos.y <= moveCrosshairSize) {
-				if(mousePos.x >= 0) {
-					if(mousePos.x <= moveCrosshairSize) {
-						float perX = (mousePos.x)/moveCrosshairSize;
+	bool handleTouchCrosshairMove(Vector3 touchPos) {
+		if(touchPos.y >= 0) {
+			if(touchPos.y <= moveCrosshairSize) {
+				if(touchPos.x >= 0) {
+					if(touchPos.x <= moveCrosshairSize) {
+						float perX = (touchPos.x)/moveCrosshairSize;
 						perX = Mathf.Min(1f, perX);
 						perX = Mathf.Max(0f, perX);
 	
-						float perY = (mousePos.y - topMargin)/moveCrosshairSize;
+						float perY = (touchPos.y - topMargin)/moveCrosshairSize;
 						perY = Mathf.Min(1f, perY);
 						perY = Mathf.Max(0f, perY);
 						perY = 1f - perY;

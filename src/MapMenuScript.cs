@@ -1462,20 +1462,20 @@ public class MenuShower
 			hideMenu();
 		}
 		
-		bool music = guiHandler.gameManager.shouldMusicSound();
+		bool playingSound = guiHandler.gameManager.shouldMusicSound();
 		yy+=menuButtonHeight + buttonMargin;
 		// The label names the action, the opposite of the current setting.
-		string strS = music?"SOUND OFF":"SOUND ON";
-		if(GUI.Button(new Rect(leftPosition,yy , menuButtonWidth , menuButtonHeight) , strS))
+		string buttonText = playingSound?"SOUND OFF":"SOUND ON";
+		if(GUI.Button(new Rect(leftPosition,yy , menuButtonWidth , menuButtonHeight) , buttonText))
 		{
-			guiHandler.gameManager.setPlayingSound(!music);
+			guiHandler.gameManager.setPlayingSound(!playingSound);
 		}
 		
 		
 		bool playingMusic = guiHandler.gameManager.shouldMusicPlay();
 		yy+=menuButtonHeight + buttonMargin;
-		strS = playingMusic?"MUSIC OFF":"MUSIC ON";
-		if(GUI.Button(new Rect(leftPosition,yy , menuButtonWidth , menuButtonHeight) , strS))
+		buttonText = playingMusic?"MUSIC OFF":"MUSIC ON";
+		if(GUI.Button(new Rect(leftPosition,yy , menuButtonWidth , menuButtonHeight) , buttonText))
 		{
 			guiHandler.gameManager.setPlayingMusic(!playingMusic , guiHandler.gameManager.getMenuLevelIndex());
 		}
@@ -1500,50 +1500,50 @@ public class MenuShower
 	{
 		GUI.skin = guiHandler.menuLabelSkin;
 		
-		float sizza = menuButtonWidth;
+		float controlsWidth = menuButtonWidth;
 		// The controls page is at least 390 pixels wide whatever the screen size.
-		if(sizza < 390f)
-		   sizza = 390f;
+		if(controlsWidth < 390f)
+		   controlsWidth = 390f;
 		
-		float lefty = Screen.width/2-sizza/2f;
+		float controlsLeft = Screen.width/2-controlsWidth/2f;
 		
-		GUI.Box(new Rect(lefty - buttonMargin , currentTopY-buttonMargin , sizza + 2*buttonMargin , totalH ) , "CONTROLS");
+		GUI.Box(new Rect(controlsLeft - buttonMargin , currentTopY-buttonMargin , controlsWidth + 2*buttonMargin , totalH ) , "CONTROLS");
 		
 		float yy = currentTopY + 30f;
 		
-		string[] labs = {"NORMAL" , "TWO FINGERS" , "FINGER AIM"};
+		string[] controlNames = {"NORMAL" , "TWO FINGERS" , "FINGER AIM"};
 		
-		int selGrid = guiHandler.gameManager.getUseCrosshair();
+		int selectedControl = guiHandler.gameManager.getUseCrosshair();
 		
 		// The toolbar index is 0-based and the crosshair setting is 1-based, so subtract one here
 		// and add it back below. The setting is written back on every GUI pass, even when nothing
 		// changed.
-		selGrid = GUI.Toolbar(new Rect(lefty , yy, sizza , menuButtonHeight) , selGrid-1  , labs);
-		guiHandler.gameManager.changeUseCrosshair(selGrid+1);
+		selectedControl = GUI.Toolbar(new Rect(controlsLeft , yy, controlsWidth , menuButtonHeight) , selectedControl-1  , controlNames);
+		guiHandler.gameManager.changeUseCrosshair(selectedControl+1);
 		
 		yy += menuButtonHeight + buttonMargin;
 		
-		switch(selGrid)
+		switch(selectedControl)
 		{
-		  case 0: GUI.Box(new Rect(lefty , yy, sizza , menuButtonHeight*3) , "NORMAL CONTROL\nDrag your finger on left pad to anim\nand tap right pad to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
+		  case 0: GUI.Box(new Rect(controlsLeft , yy, controlsWidth , menuButtonHeight*3) , "NORMAL CONTROL\nDrag your finger on left pad to anim\nand tap right pad to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
 		  break;
 		  
-		  case 1: GUI.Box(new Rect(lefty , yy, sizza , menuButtonHeight*3) , "TWO FINGERS CONTROL\nDrag two fingers over the screen to anim\nand move them away to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
+		  case 1: GUI.Box(new Rect(controlsLeft , yy, controlsWidth , menuButtonHeight*3) , "TWO FINGERS CONTROL\nDrag two fingers over the screen to anim\nand move them away to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
 		  break;
 		  
-		  case 2: GUI.Box(new Rect(lefty , yy, sizza , menuButtonHeight*3) , "FINGER AIM CONTROL\nDrag your finger over the screen to anim\nand tap right pad to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
+		  case 2: GUI.Box(new Rect(controlsLeft , yy, controlsWidth , menuButtonHeight*3) , "FINGER AIM CONTROL\nDrag your finger over the screen to anim\nand tap right pad to give a shot\nSENSITIVITY: "+guiHandler.gameManager.getCrosshairSpeed());
 		  break;
 		}
 		
-		float sens = guiHandler.gameManager.getCrosshairSpeed();
+		float sensitivity = guiHandler.gameManager.getCrosshairSpeed();
 		
-		sens = GUI.HorizontalSlider(new Rect(lefty + buttonMargin , 
-		yy +  menuButtonHeight*2, sizza - buttonMargin*2 , 30f) , sens , 1f , 20f);
+		sensitivity = GUI.HorizontalSlider(new Rect(controlsLeft + buttonMargin , 
+		yy +  menuButtonHeight*2, controlsWidth - buttonMargin*2 , 30f) , sensitivity , 1f , 20f);
 		
 		// The slider gives 1 to 20, and only whole values are stored.
-		guiHandler.gameManager.setCrosshairSpeed(Mathf.Round(sens));
+		guiHandler.gameManager.setCrosshairSpeed(Mathf.Round(sensitivity));
 		
-		if(GUI.Button(new Rect(lefty , currentTopY - buttonMargin*2 + totalH - menuButtonHeight, sizza , menuButtonHeight) , "DONE"))
+		if(GUI.Button(new Rect(controlsLeft , currentTopY - buttonMargin*2 + totalH - menuButtonHeight, controlsWidth , menuButtonHeight) , "DONE"))
 		{
 			menuPage = MENU_NORMAL;
 		}
