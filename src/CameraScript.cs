@@ -158,8 +158,8 @@ public class CameraScript : MonoBehaviour {
 			float xp = (Random.value - 0.1f) * xran;
 			float yp = (Random.value - 0.5f) * yran;
 			float zp = (Random.value - 0.5f) * zran;
-			Vector3 tp = this.transform.position;
-			Quaternion tq = this.transform.rotation;
+			Vector3 currPos = this.transform.position;
+			Quaternion currentRot = this.transform.rotation;
 			
 			this.transform.LookAt(targetPos);
 			this.transform.RotateAround(targetPos, Vector3.up, yp);
@@ -167,8 +167,8 @@ public class CameraScript : MonoBehaviour {
 
 			currentTargetDirection = this.transform.position - targetPos;
 			
-			this.transform.position = tp;
-			this.transform.rotation = tq;
+			this.transform.position = currPos;
+			this.transform.rotation = currentRot;
 			
 		}
 		

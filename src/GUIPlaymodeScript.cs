@@ -872,10 +872,10 @@ public class GUIPlaymodeScript : MonoBehaviour {
 	
 	
 
-	void loadLevelWithLoading(int ll) {
+	void loadLevelWithLoading(int levelId) {
 		// Setting the flag first keeps the HUD from drawing during the load.
 		loading = true;
-		Application.LoadLevel(ll);
+		Application.LoadLevel(levelId);
 	}
 	
 	void renderMoney() {

@@ -92,9 +92,9 @@ public class GameManagerScript : MonoBehaviour {
 		return preloadingTime;
 	}
 
-	public void setPreloadingTime (int pr)
+	public void setPreloadingTime (int seconds)
 	{
-		preloadingTime = pr;
+		preloadingTime = seconds;
 	}
 
 	public bool getHasAdvert ()
@@ -421,8 +421,8 @@ public class GameManagerScript : MonoBehaviour {
 		return enemiesGroupsForLevelsArray[currentGameLevelIndex];
 	}
 	
-	public void setDead(bool g) {
-		dead = g;
+	public void setDead(bool playerDead) {
+		dead = playerDead;
 	}
 	
 	public void setRescue(int i) {
@@ -573,8 +573,8 @@ public class GameManagerScript : MonoBehaviour {
 		return gainLevelInfo;
 	}
 
-	public int increaseExperience (int arg) {
-		currentExperiencePoints += arg;
+	public int increaseExperience (int points) {
+		currentExperiencePoints += points;
 		
 		// Only one level is gained per call, so a large award that crosses two thresholds still
 		// raises the level by one; the next call raises it again.
@@ -633,8 +633,8 @@ public class GameManagerScript : MonoBehaviour {
 		return null;
 	}
 	
-	public void setCurrentEnergy (int en) {
-		currentEnergy = en;
+	public void setCurrentEnergy (int energy) {
+		currentEnergy = energy;
 	}
 
 	public bool loadState () {

@@ -219,9 +219,9 @@ public class LetterShootScript : MonoBehaviour {
 		
 	}
 	
-	void loadLevelWithLoading(int ll) {
+	void loadLevelWithLoading(int levelId) {
 		loading = true;
-		Application.LoadLevel(ll);
+		Application.LoadLevel(levelId);
 		
 	}
 }

@@ -321,10 +321,10 @@ public class MapMenuScript : MonoBehaviour {
 		loadLevelWithLoading(destinationLevelNumber);
 	}
 	
-	private void loadLevelWithLoading(int ll)
+	private void loadLevelWithLoading(int levelId)
 	{
 		loading = true;
-		Application.LoadLevel(ll);
+		Application.LoadLevel(levelId);
 	}
 	
 	private void notifyBackToMap()

@@ -64,10 +64,10 @@ public class PathScript : MonoBehaviour {
 		
 	}
 	
-	public bool UpdatePositionAndRotation(out Vector3 calculatedPos, out Quaternion calculatetRot, float stepLength){
+	public bool UpdatePositionAndRotation(out Vector3 calculatedPos, out Quaternion calculatedRot, float stepLength){
 		
 		calculatedPos = this.currentPosition;
-		calculatetRot = this.currentRotation;
+		calculatedRot = this.currentRotation;
 		
 		// Leftover distance carries into the next segment: on a 10-unit segment at 9.5, a step of
 		// 1 starts the next segment at 0.5. A call advances at most one segment.
@@ -103,7 +103,7 @@ public class PathScript : MonoBehaviour {
 
 
 		calculatedPos = this.currentPosition;
-		calculatetRot = this.currentRotation;
+		calculatedRot = this.currentRotation;
 		return true;
 	}
 	
