@@ -7,8 +7,7 @@ public class MissleHurtColliderScript : MonoBehaviour {
 
 		Debug.Log ("HURTED SOMETHING!");
 
-		GameObject targetedHitObj = other.gameObject;
-		checkKilledZombie(targetedHitObj);
+		checkKilledZombie(other.gameObject);
 
 	}
 
@@ -19,8 +18,7 @@ public class MissleHurtColliderScript : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay(Collider other) {
 		
-		GameObject targetedHitObj = other.gameObject;
-		checkKilledZombie(targetedHitObj);
+		checkKilledZombie(other.gameObject);
 
 	}
 
